@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; FixedUpdate is empty.
+/// </summary>
+public class EnemigoPuerta : MonoBehaviour
+{
+    void FixedUpdate()
+    {
+    }
+}
