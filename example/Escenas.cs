@@ -222,7 +222,7 @@ public static class Escenas
         List<TextMeshProUGUI> mejores = new List<TextMeshProUGUI>();
         GameObject[] Versiones(GameObject menu) => temas.Select(t =>
         {
-            GameObject version = Objeto(menu.name + t, menu.transform);
+            GameObject version = Objeto(menu.name + t, menu.transform, activo: t == temas[0]);
             mejores.Add(Texto("Mejor" + t, version.transform));
             return version;
         }).ToArray();
@@ -235,8 +235,8 @@ public static class Escenas
         }
         Boton("Siguiente", win.transform, botones.BtnSiguienteNivel);
         Boton("Reanudar", pausa.transform, winOrLose.VolverPause);
-        GameObject[] btnsPausa = temas.Select(t => Boton("Pausa", null, winOrLose.Pause).gameObject).ToArray();
-        ParticleSystem[] particulas = temas.Select(t => Particulas("Particulas" + t)).ToArray();
+        GameObject[] btnsPausa = temas.Select(t => Boton("Pausa", null, winOrLose.Pause, t == temas[0]).gameObject).ToArray();
+        ParticleSystem[] particulas = temas.Select(t => Particulas("Particulas" + t, null, t == temas[0])).ToArray();
 
         GameObject camara = Objeto("Camara");
         camara.tag = "MainCamera";
@@ -261,7 +261,7 @@ public static class Escenas
         Fijar(errante, ("puntosMovimiento", new[] { Objeto("Punto1", e1, -1, -6).transform, Objeto("Punto2", e1, 1, -6).transform }), ("velocidad", 2f));
         Fijar(Cuerpo("Gigante", e1, 9, 9, "EnemigoGigante", 1).AddComponent<EnemigoGigante>(), ("aMover", Objeto("MetaGigante", e1, 6, 6).transform));
         Cuerpo("Rotador", e1, -6, 6, "Enemigo").AddComponent<EnemigoRotacion>();
-        Movil(Cuerpo("Rosa", e1, 14, 9, "Enemigo"), false).AddComponent<NuevoEnemigoRosa>();
+        Movil(Cuerpo("Rosa", e1, 14, 9, "Enemigo"), true).AddComponent<NuevoEnemigoRosa>();
         Cuerpo("Puerta", e1, 10, -3, "Enemigo").AddComponent<EnemigoPuerta>();
 
         // Walls take the theme's material.

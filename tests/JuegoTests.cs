@@ -102,7 +102,9 @@ public class JuegoTests
     {
         Ejecutar("click Donate");
         Assert.True(Visible("CanvasDonate") && Visible("PantallaAnuncio"));
-        Ejecutar("click NextAnuncio", "click Donate");
+        Ejecutar("click NextAnuncio");
+        Assert.False(Visible("PantallaAnuncio"));
+        Ejecutar("click Donate");
         Assert.False(Visible("CanvasDonate"));
         Assert.True(Visible("PantallaAnuncio"));
     }
@@ -235,6 +237,7 @@ public class JuegoTests
         float mejor = PlayerPrefs.GetFloat("puntaghe1");
         Assert.Equal("29.78", mejor.ToString("00.00"));
         Assert.Equal("LVL TIME: 29.78", C<TextMeshProUGUI>("TiempoNivel").text);
+        Assert.Equal("29.78", Reloj);
         Assert.Equal("BEST TIME: 29.78", C<TextMeshProUGUI>("MejorVioleta").text);
         Ejecutar("click Menu");
         Assert.Contains($"ranking_nivel1: {(long)(mejor * 1000)}", Salida("click Ranking"));
@@ -322,8 +325,8 @@ public class JuegoTests
         Assert.InRange(O("Enemigo").transform.position.x, -1, 1);
         Assert.InRange(O("Gigante").transform.position.x, 8, 8.5f);
         Assert.NotEqual(Quaternion.identity, O("Rotador").transform.rotation);
-        Assert.Equal(30, C<Rigidbody>("Rosa").velocity.magnitude, 3);
         Ejecutar("wait 4");
+        Assert.InRange(C<Rigidbody>("Rosa").velocity.magnitude, 29.9f, 30.1f);
         Assert.Equal(new Vector3(6, 0, 6), O("Gigante").transform.position);
     }
 
@@ -354,6 +357,9 @@ public class JuegoTests
         Assert.Equal("Muerte", Sonidos.clip.name);
         Ejecutar("wait 6.5");
         Assert.True(O("ProyectilPared").transform.position.z > 0);
+        O("Rotador").transform.position = new Vector3(-10, 0, 4);
+        Ejecutar("wait 3");
+        Assert.True(O("ProyectilPared").transform.position.z > 6);
     }
 
     [Fact]
