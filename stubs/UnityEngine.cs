@@ -425,7 +425,7 @@ namespace UnityEngine
 
         public static void UsePrefsFile(string path) => PlayerPrefs.Load(path);
 
-        internal static IEnumerable<T> Active<T>() =>
+        internal static T[] Active<T>() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 
         internal static void Load(string sceneName)
@@ -538,7 +538,7 @@ namespace UnityEngine
         // Each new overlap is told once to both sides, again only after they have parted.
         static void Contacts()
         {
-            SphereCollider[] colliders = Active<SphereCollider>().ToArray();
+            SphereCollider[] colliders = Active<SphereCollider>();
             contacts.RemoveWhere(c => !Touching((SphereCollider)c.Item1, (SphereCollider)c.Item2));
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
