@@ -113,7 +113,7 @@ public class BotonesMenu : MonoBehaviour
         }
         else
         {
-            GPG_Iplementacion.SingIn();
+            GPG_Iplementacion.SignIn();
         }
     }
     public void BtnPelviTo()

@@ -18,11 +18,11 @@ public class GPG_Iplementacion : MonoBehaviour
 
             // Configuration must be set before sign-in.
             PlayGamesPlatform.InitializeInstance(config);
-            SingIn();
+            SignIn();
         }   
     }
 
-    public static void SingIn()
+    public static void SignIn()
     {
         // The sign-in result is ignored; a failure leaves the user signed out without notice.
         Social.localUser.Authenticate((bool success) =>

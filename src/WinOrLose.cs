@@ -91,9 +91,9 @@ public class WinOrLose : MonoBehaviour
         // Setting the flag also stops Player treating leaving the view as death while paused.
         _loseOWin = true;
         audioManager._musica.Pause();
-        foreach (var pasue in menuPause)
+        foreach (var pause in menuPause)
         {
-            pasue.gameObject.SetActive(true);
+            pause.gameObject.SetActive(true);
         }
         MejorResultado();
         Time.timeScale = 0;
@@ -102,9 +102,9 @@ public class WinOrLose : MonoBehaviour
     {
         _loseOWin = false;
         audioManager._musica.Play();
-        foreach (var pasue in menuPause)
+        foreach (var pause in menuPause)
         {
-            pasue.gameObject.SetActive(false);
+            pause.gameObject.SetActive(false);
         }
         Time.timeScale = 1;
     }
