@@ -36,8 +36,7 @@ public class BotonesMenuAjustes : MonoBehaviour
 
         btnMusica.GetComponent<Image>().sprite = musica[indice];
         PlayerPrefs.SetInt("Musica",indice);
-        int m = (PlayerPrefs.GetInt("Musica", 0) == 0 ? 1 : 0);
-        ASmusica.volume = m;
+        ASmusica.volume = (PlayerPrefs.GetInt("Musica", 0) == 0 ? 1 : 0);
         ASsonidos.Play();
     }
 
@@ -64,17 +63,14 @@ public class BotonesMenuAjustes : MonoBehaviour
     }
     public void ComprobarMusica()
     {
-        int a = PlayerPrefs.GetInt("Musica", 0);
         // A stored value beyond the sprite array would make this index fail.
-        btnMusica.GetComponent<Image>().sprite = musica[a];
+        btnMusica.GetComponent<Image>().sprite = musica[PlayerPrefs.GetInt("Musica", 0)];
 
-        int m = (PlayerPrefs.GetInt("Musica", 0) == 0 ? 1 : 0);
-        ASmusica.volume = m;
+        ASmusica.volume = (PlayerPrefs.GetInt("Musica", 0) == 0 ? 1 : 0);
     }
     public void ComprobarSonidos()
     {
-        int s = PlayerPrefs.GetInt("Sonidos", 3);
-        btnSonidos.GetComponent<Image>().sprite = sonidos[s];
+        btnSonidos.GetComponent<Image>().sprite = sonidos[PlayerPrefs.GetInt("Sonidos", 3)];
         ASsonidos.volume = PlayerPrefs.GetInt("Sonidos", 3) * 0.33f;
     }
 
