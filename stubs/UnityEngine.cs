@@ -242,7 +242,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime => 0.02f;
-        public static float time => Engine.steps * 0.02f;
+        public static float time => Engine.steps * deltaTime;
     }
 
     public static class Random
