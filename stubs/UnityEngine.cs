@@ -415,7 +415,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static readonly List<Repeat> repeats = new List<Repeat>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(SphereCollider, SphereCollider)> contacts = new HashSet<(SphereCollider, SphereCollider)>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static long steps;
         internal static string scene;
@@ -539,7 +539,7 @@ namespace UnityEngine
         static void Contacts()
         {
             SphereCollider[] colliders = Active<SphereCollider>();
-            contacts.RemoveWhere(c => !Touching((SphereCollider)c.Item1, (SphereCollider)c.Item2));
+            contacts.RemoveWhere(c => !Touching(c.Item1, c.Item2));
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
